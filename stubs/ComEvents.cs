@@ -11,12 +11,13 @@ namespace Stubs
     public static class ComEvents
     {
         private static readonly ConditionalWeakTable<object, Dictionary<Type, object>> Providers = new ConditionalWeakTable<object, Dictionary<Type, object>>();
-        private static readonly List<WeakReference> Created = new List<WeakReference>();
+        private static readonly List<IDisposable> Created = new List<IDisposable>();
 
         /// <summary>
-        /// The runtime disposes a COM object's providers when it releases the object. Mono releases
-        /// every RCW as the process ends, before the last finalizers run, so the providers still
-        /// alive are disposed first, at ProcessExit.
+        /// The runtime disposes a COM object's providers when it releases the object. Here they are
+        /// kept to the end of the process and disposed at ProcessExit: Mono aborts when a provider
+        /// that still holds a connection point is finalized after its RCW, and it releases every
+        /// RCW as the process ends, before the last finalizers run.
         /// </summary>
         static ComEvents()
         {
@@ -24,13 +25,9 @@ namespace Stubs
             {
                 lock (Created)
                 {
-                    foreach (WeakReference created in Created)
+                    foreach (IDisposable provider in Created)
                     {
-                        IDisposable provider = created.Target as IDisposable;
-                        if (provider != null)
-                        {
-                            provider.Dispose();
-                        }
+                        provider.Dispose();
                     }
                 }
             };
@@ -50,7 +47,7 @@ namespace Stubs
                     providers.Add(typeof(T), provider);
                     lock (Created)
                     {
-                        Created.Add(new WeakReference(provider));
+                        Created.Add((IDisposable)provider);
                     }
                 }
                 return (T)provider;

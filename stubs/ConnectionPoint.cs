@@ -59,17 +59,11 @@ namespace Stubs
             get { return this.sinks.Count; }
         }
 
-        /// <summary>
-        /// A new RCW over the COM object, as FindConnectionPoint hands it out. Its own finalizer is
-        /// suppressed, so only ReleaseComObject releases it: a provider's finalizer may still call
-        /// through it late in the process, and a call through a released RCW aborts Mono.
-        /// </summary>
+        /// <summary>A new RCW over the COM object, as FindConnectionPoint hands it out.</summary>
         public object Wrapper()
         {
-            object wrapper = Marshal.GetObjectForIUnknown(this.pointer);
-            GC.SuppressFinalize(wrapper);
             this.Lookups++;
-            return wrapper;
+            return Marshal.GetObjectForIUnknown(this.pointer);
         }
 
         /// <summary>Calls the sink interface's method on every advised sink, in cookie order.</summary>
