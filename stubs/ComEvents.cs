@@ -5,13 +5,11 @@ namespace Stubs
 {
     using System;
     using System.Collections.Generic;
-    using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
     public static class ComEvents
     {
-        private static readonly ConditionalWeakTable<object, Dictionary<Type, object>> Providers = new ConditionalWeakTable<object, Dictionary<Type, object>>();
-        private static readonly List<IDisposable> Created = new List<IDisposable>();
+        private static readonly Dictionary<Tuple<object, Type>, IDisposable> Providers = new Dictionary<Tuple<object, Type>, IDisposable>();
 
         /// <summary>
         /// The runtime disposes a COM object's providers when it releases the object. Here they are
@@ -23,9 +21,9 @@ namespace Stubs
         {
             AppDomain.CurrentDomain.ProcessExit += (sender, args) =>
             {
-                lock (Created)
+                lock (Providers)
                 {
-                    foreach (IDisposable provider in Created)
+                    foreach (IDisposable provider in Providers.Values)
                     {
                         provider.Dispose();
                     }
@@ -36,19 +34,15 @@ namespace Stubs
         /// <summary>The provider of event interface T for source, the same one on every call.</summary>
         public static T Of<T>(object source)
         {
-            Dictionary<Type, object> providers = Providers.GetOrCreateValue(source);
-            lock (providers)
+            Tuple<object, Type> key = Tuple.Create(source, typeof(T));
+            lock (Providers)
             {
-                object provider;
-                if (!providers.TryGetValue(typeof(T), out provider))
+                IDisposable provider;
+                if (!Providers.TryGetValue(key, out provider))
                 {
                     ComEventInterfaceAttribute attribute = (ComEventInterfaceAttribute)Attribute.GetCustomAttribute(typeof(T), typeof(ComEventInterfaceAttribute));
-                    provider = Activator.CreateInstance(attribute.EventProvider, source);
-                    providers.Add(typeof(T), provider);
-                    lock (Created)
-                    {
-                        Created.Add((IDisposable)provider);
-                    }
+                    provider = (IDisposable)Activator.CreateInstance(attribute.EventProvider, source);
+                    Providers.Add(key, provider);
                 }
                 return (T)provider;
             }

@@ -5,7 +5,6 @@ namespace Stubs
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using System.IO;
     using System.Linq;
     using System.Text.RegularExpressions;
     using Foobar2000;
