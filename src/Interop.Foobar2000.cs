@@ -182,8 +182,8 @@ namespace Foobar2000 {
         /// point.
         /// </summary>
         private void Init() {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint pCP = null;
-            System.Guid g = new System.Guid(new byte[] {
+            System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint = null;
+            System.Guid eventsGuid = new System.Guid(new byte[] {
                         146,
                         58,
                         107,
@@ -202,8 +202,8 @@ namespace Foobar2000 {
                         202});
             // A failing lookup throws before m_ConnectionPoint is set, so it stays null and the
             // next add tries Init again.
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out pCP);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pCP));
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref eventsGuid, out connectionPoint);
+            this.m_ConnectionPoint = connectionPoint;
             // A new list per Init; the sinks from before a release were all removed along with it.
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
@@ -556,8 +556,8 @@ namespace Foobar2000 {
         /// is built below.
         /// </summary>
         private void Init() {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint pCP = null;
-            System.Guid g = new System.Guid(new byte[] {
+            System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint = null;
+            System.Guid eventsGuid = new System.Guid(new byte[] {
                         209,
                         230,
                         26,
@@ -576,8 +576,8 @@ namespace Foobar2000 {
                         183});
             // A failing lookup throws before m_ConnectionPoint is set, so the next add retries
             // Init.
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out pCP);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pCP));
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref eventsGuid, out connectionPoint);
+            this.m_ConnectionPoint = connectionPoint;
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         
