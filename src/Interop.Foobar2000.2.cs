@@ -108,14 +108,13 @@ namespace Foobar2000
 
 
         /// <summary>
-        /// Looks up the connection point for the playlists event interface. The byte array is that
-        /// interface's ID in Guid(byte[]) layout, so any change points FindConnectionPoint at a
-        /// different interface.
+        /// Looks up the connection point for the playlists event interface, by that interface's
+        /// GUID.
         /// </summary>
         private void Init()
         {
             IConnectionPoint connectionPoint = null;
-            Guid eventsGuid = new Guid(new byte[] { 0xd0, 0xed, 0xf6, 0xc9, 0xfd, 0x2b, 0xdb, 0x46, 0xa5, 0x80, 0x49, 0x41, 0xea, 0xe7, 130, 0xd0 });
+            Guid eventsGuid = typeof(_IVBPlaylistsEvents).GUID;
             this.m_ConnectionPointContainer.FindConnectionPoint(ref eventsGuid, out connectionPoint);
             this.m_ConnectionPoint = connectionPoint;
             this.m_aEventSinkHelpers = new ArrayList();
@@ -490,7 +489,7 @@ namespace Foobar2000
         private void Init()
         {
             IConnectionPoint connectionPoint = null;
-            Guid eventsGuid = new Guid(new byte[] { 50, 50, 0x8e, 0xb3, 0x71, 0xb2, 0x72, 0x40, 0xba, 0x59, 0x47, 0x61, 70, 0x58, 0xfd, 0x60 });
+            Guid eventsGuid = typeof(_IVBPlaylistEvents).GUID;
             this.m_ConnectionPointContainer.FindConnectionPoint(ref eventsGuid, out connectionPoint);
             this.m_ConnectionPoint = connectionPoint;
             this.m_aEventSinkHelpers = new ArrayList();

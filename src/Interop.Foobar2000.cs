@@ -177,29 +177,13 @@ namespace Foobar2000 {
         private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
         
         /// <summary>
-        /// Looks up the connection point for the event interface whose GUID is built below. It runs
-        /// on the first add and again after the last remove has released the previous connection
+        /// Looks up the connection point for the playback event interface, by its GUID. It runs on
+        /// the first add and again after the last remove has released the previous connection
         /// point.
         /// </summary>
         private void Init() {
             System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint = null;
-            System.Guid eventsGuid = new System.Guid(new byte[] {
-                        146,
-                        58,
-                        107,
-                        125,
-                        33,
-                        68,
-                        217,
-                        73,
-                        161,
-                        17,
-                        77,
-                        22,
-                        239,
-                        113,
-                        68,
-                        202});
+            System.Guid eventsGuid = typeof(_IVBPlaybackEvents).GUID;
             // A failing lookup throws before m_ConnectionPoint is set, so it stays null and the
             // next add tries Init again.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref eventsGuid, out connectionPoint);
@@ -552,28 +536,11 @@ namespace Foobar2000 {
         private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
         
         /// <summary>
-        /// Same lazy lookup as the playback provider, for the settings event interface whose GUID
-        /// is built below.
+        /// Same lazy lookup as the playback provider, for the settings event interface.
         /// </summary>
         private void Init() {
             System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint = null;
-            System.Guid eventsGuid = new System.Guid(new byte[] {
-                        209,
-                        230,
-                        26,
-                        131,
-                        191,
-                        110,
-                        141,
-                        72,
-                        146,
-                        116,
-                        165,
-                        82,
-                        60,
-                        187,
-                        41,
-                        183});
+            System.Guid eventsGuid = typeof(_IVBPlaybackSettingsEvents).GUID;
             // A failing lookup throws before m_ConnectionPoint is set, so the next add retries
             // Init.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref eventsGuid, out connectionPoint);
