@@ -2,10 +2,8 @@ namespace Foobar2000
 {
     using System;
     using System.Collections;
-    using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.ComTypes;
-    using System.Security.Permissions;
     using System.Reflection;
     using System.Threading;
 
@@ -35,7 +33,6 @@ namespace Foobar2000
             if (this.m_PlaylistAddedDelegate != null)
             {
                 this.m_PlaylistAddedDelegate(index, playlist, name);
-                return;
             }
         }
 
@@ -45,7 +42,6 @@ namespace Foobar2000
             if (this.m_PlaylistRemovedDelegate != null)
             {
                 this.m_PlaylistRemovedDelegate(index, playlist);
-                return;
             }
         }
 
@@ -55,7 +51,6 @@ namespace Foobar2000
             if (this.m_PlaylistRenamedDelegate != null)
             {
                 this.m_PlaylistRenamedDelegate(index, playlist, name);
-                return;
             }
         }
 
@@ -68,7 +63,6 @@ namespace Foobar2000
             if (this.m_PlaylistsReorderedDelegate != null)
             {
                 this.m_PlaylistsReorderedDelegate(firstIndex, secondIndex);
-                return;
             }
         }
 
@@ -78,7 +72,6 @@ namespace Foobar2000
             if (this.m_PlaylistActivatedDelegate != null)
             {
                 this.m_PlaylistActivatedDelegate(index, playlist);
-                return;
             }
         }
 
@@ -91,7 +84,6 @@ namespace Foobar2000
             this.m_PlaylistRenamedDelegate = null;
             this.m_PlaylistsReorderedDelegate = null;
             this.m_PlaylistActivatedDelegate = null;
-            return;
         }
     }
 
@@ -118,7 +110,6 @@ namespace Foobar2000
             this.m_ConnectionPointContainer.FindConnectionPoint(ref eventsGuid, out connectionPoint);
             this.m_ConnectionPoint = connectionPoint;
             this.m_aEventSinkHelpers = new ArrayList();
-            return;
         }
 
         public void add_PlaylistAdded(_IVBPlaylistsEvents_PlaylistAddedEventHandler handler)
@@ -143,7 +134,6 @@ namespace Foobar2000
                 sinkHelper.m_dwCookie = cookie;
                 sinkHelper.m_PlaylistAddedDelegate = handler;
                 this.m_aEventSinkHelpers.Add(sinkHelper);
-                return;
             }
             finally
             {
@@ -212,7 +202,6 @@ namespace Foobar2000
                 sinkHelper.m_dwCookie = cookie;
                 sinkHelper.m_PlaylistRemovedDelegate = handler;
                 this.m_aEventSinkHelpers.Add(sinkHelper);
-                return;
             }
             finally
             {
@@ -274,7 +263,6 @@ namespace Foobar2000
                 sinkHelper.m_dwCookie = cookie;
                 sinkHelper.m_PlaylistRenamedDelegate = handler;
                 this.m_aEventSinkHelpers.Add(sinkHelper);
-                return;
             }
             finally
             {
@@ -337,7 +325,6 @@ namespace Foobar2000
                 sinkHelper.m_dwCookie = cookie;
                 sinkHelper.m_PlaylistsReorderedDelegate = handler;
                 this.m_aEventSinkHelpers.Add(sinkHelper);
-                return;
             }
             finally
             {
@@ -399,7 +386,6 @@ namespace Foobar2000
                 sinkHelper.m_dwCookie = cookie;
                 sinkHelper.m_PlaylistActivatedDelegate = handler;
                 this.m_aEventSinkHelpers.Add(sinkHelper);
-                return;
             }
             finally
             {
@@ -450,14 +436,12 @@ namespace Foobar2000
             // then stops the GC from running it a second time.
             typeof(object).GetMethod("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(this, null);
             GC.SuppressFinalize(this);
-            return;
         }
 
 
         public _IVBPlaylistsEvents_EventProvider(object connectionPointContainer)
         {
             this.m_ConnectionPointContainer = (IConnectionPointContainer)connectionPointContainer;
-            return;
         }
     }
 
@@ -473,7 +457,6 @@ namespace Foobar2000
         internal _IVBPlaylistEvents_SinkHelper()
         {
             this.m_dwCookie = 0;
-            return;
         }
     }
 
@@ -493,20 +476,17 @@ namespace Foobar2000
             this.m_ConnectionPointContainer.FindConnectionPoint(ref eventsGuid, out connectionPoint);
             this.m_ConnectionPoint = connectionPoint;
             this.m_aEventSinkHelpers = new ArrayList();
-            return;
         }
 
         public _IVBPlaylistEvents_EventProvider(object connectionPointContainer)
         {
             this.m_ConnectionPointContainer = (IConnectionPointContainer)connectionPointContainer;
-            return;
         }
 
         public void Dispose()
         {
             typeof(object).GetMethod("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(this, null);
             GC.SuppressFinalize(this);
-            return;
         }
     }
 
