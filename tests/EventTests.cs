@@ -6,7 +6,7 @@ namespace Tests
     using Stubs;
     using Xunit;
 
-    /// <summary>Jobs 1-3: each event the player raises reaches its own handler, with its arguments.</summary>
+    /// <summary>Each event the player raises reaches its own handler, with its arguments.</summary>
     public class EventTests
     {
         [Fact]

@@ -8,7 +8,7 @@ namespace Tests
     using Stubs;
     using Xunit;
 
-    /// <summary>Jobs 5-10, through the interfaces in src/ on the stand-in player.</summary>
+    /// <summary>The player's interfaces in src/, on the stand-in player.</summary>
     public class PlayerTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

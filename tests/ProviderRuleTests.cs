@@ -6,7 +6,7 @@ namespace Tests
     using Stubs;
     using Xunit;
 
-    /// <summary>Job 4: how the providers advise, unadvise and release the connection point.</summary>
+    /// <summary>How the providers advise, unadvise and release the connection point.</summary>
     public class ProviderRuleTests
     {
         [Fact]
